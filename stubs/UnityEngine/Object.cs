@@ -76,7 +76,7 @@ namespace UnityEngine {
 
         // Finds an active object of the scene by name.
         public static GameObject Find(string name) {
-            foreach (GameObject r in Engine.roots.ToArray()) {
+            foreach (GameObject r in Engine.roots) {
                 GameObject g = Buscar(r, name);
                 if (g != null) return g;
             }
