@@ -4,7 +4,7 @@ public class velScript : MonoBehaviour
 {
     private Game _game;
     private AudioSC _audio;
-    private GameObject auja;
+    private GameObject aguja;
     private GameObject puntuacion;
     public int jugador;
 
@@ -13,8 +13,8 @@ public class velScript : MonoBehaviour
     {
         _game = GameObject.Find("Game").GetComponent<Game>();
         _audio = GameObject.Find("Micro").GetComponent<AudioSC>();
-        auja = this.transform.GetChild(1).gameObject;
-        auja.transform.rotation = Quaternion.Euler(0, 0, 0);
+        aguja = this.transform.GetChild(1).gameObject;
+        aguja.transform.rotation = Quaternion.Euler(0, 0, 0);
 
     }
 
@@ -23,7 +23,7 @@ public class velScript : MonoBehaviour
     {
         // Status 2 rests the needle at zero regardless of player.
         if (_game.gamestatus == 2)
-            auja.transform.rotation = Quaternion.Euler(0, 0, 0);
+            aguja.transform.rotation = Quaternion.Euler(0, 0, 0);
         else
         {
             if (jugador == 1)
@@ -35,11 +35,11 @@ public class velScript : MonoBehaviour
                     int loudness = (int)(_audio.loudness * 15) / 60;
 
                     float valorPostRotation = calcularPosicion(loudness);
-                    auja.transform.rotation = Quaternion.Euler(0, 0, valorPostRotation);
+                    aguja.transform.rotation = Quaternion.Euler(0, 0, valorPostRotation);
                 }
                 else
                 {
-                    auja.transform.rotation = Quaternion.Euler(0, 0, 0);
+                    aguja.transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
             }
 
@@ -51,11 +51,11 @@ public class velScript : MonoBehaviour
 
                     float valorPostRotation = calcularPosicion(loudness);
                     // Player 2's needle swings the opposite way by negating the angle.
-                    auja.transform.rotation = Quaternion.Euler(0, 0, -valorPostRotation);
+                    aguja.transform.rotation = Quaternion.Euler(0, 0, -valorPostRotation);
                 }
                 else
                 {
-                    auja.transform.rotation = Quaternion.Euler(0, 0, 0);
+                    aguja.transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
             }
         }
