@@ -28,7 +28,7 @@ public class EndScene : MonoBehaviour {
 	private string HSN2 = string.Empty;
 	private string HSN3 = string.Empty;
 
-	private Game X;
+	private Game _game;
 	private bool _isNewResult;
 	private string letra = string.Empty;
 
@@ -60,7 +60,7 @@ public class EndScene : MonoBehaviour {
 			btnEnd = GameObject.Find("btnEnd");
 			btnRetry = GameObject.Find("btnRetry");
 			//Others Scripts
-			X = GameObject.Find("Game").GetComponent<Game>();
+			_game = GameObject.Find("Game").GetComponent<Game>();
 
 			_isNewResult = false;					//	Deshabilitamos la Escritura
 			PaintUI();								//	Ocultamos el Area de Texto
@@ -77,14 +77,14 @@ public class EndScene : MonoBehaviour {
 	//	Funcion Publica que Comprueba si hemos obtenido un Nuevo Records
 	public void CheckNewResult(){
 		//Victoria o derrota
-		X = GameObject.Find("Game").GetComponent<Game>();
+		_game = GameObject.Find("Game").GetComponent<Game>();
 		// The winner's score is the damage dealt to the loser: player 1 scores J2Damage, otherwise
 		// J1Damage, including when WinnerPlayer is 0.
 		value = 0;
-		if (X.WinnerPlayer == 1) {
-			value = X.J2Damage;
+		if (_game.WinnerPlayer == 1) {
+			value = _game.J2Damage;
 		} else {
-			value = X.J1Damage;
+			value = _game.J1Damage;
 		}
 
 		if(HS1 <= value){
