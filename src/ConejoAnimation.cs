@@ -8,14 +8,14 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class ConejoAnimation : MonoBehaviour {
 
-    private Animator cabezaAnim;
+    private Animator cuerpoAnim;
     private Game _game;
 
     void Start() {
 
         // Child 1 holds the Animator that reads "puntos", so reordering children in the prefab
         // breaks this lookup.
-        cabezaAnim = transform.GetChild(1).GetComponent<Animator>();
+        cuerpoAnim = transform.GetChild(1).GetComponent<Animator>();
 
         //Get Game Script
         if (GameObject.Find("Game") != null) {
@@ -33,9 +33,9 @@ public class ConejoAnimation : MonoBehaviour {
     void Update() {
         //Make Animations Based on results
         if (_game != null) {   
-            //Head
+            //Body
             //Points
-            cabezaAnim.SetInteger("puntos",(_game.J1Damage*100/_game.J1));
+            cuerpoAnim.SetInteger("puntos",(_game.J1Damage*100/_game.J1));
 
         }
     }

@@ -7,12 +7,12 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class OsoAnimation : MonoBehaviour {
 
-    private Animator cabezaAnim;
+    private Animator cuerpoAnim;
     private Game _game;
     private AudioSC _audio;
 
     void Start () {
-        cabezaAnim = transform.GetChild(1).GetComponent<Animator>();
+        cuerpoAnim = transform.GetChild(1).GetComponent<Animator>();
 
         //Get Game Script
         if(GameObject.Find("Game") != null){
@@ -24,7 +24,7 @@ public class OsoAnimation : MonoBehaviour {
         //Make Animations Based on results
         if(_game != null){   
             //Points
-            cabezaAnim.SetInteger("puntos",(_game.J2Damage*100/_game.J2));//Head
+            cuerpoAnim.SetInteger("puntos",(_game.J2Damage*100/_game.J2));//Body
         }
     }
 
