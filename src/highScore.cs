@@ -25,9 +25,9 @@ public class highScore : MonoBehaviour {
 		GameObject go;
 
 		if (ran2 == 0) {
-			go = (GameObject)estrella;
+			go = estrella;
 		} else {
-			go = (GameObject)Lovely;
+			go = Lovely;
 		}
 
 		float posX;
@@ -43,7 +43,7 @@ public class highScore : MonoBehaviour {
 			posY = Random.Range(3.70f,-4.08f); 
 		}while (posY>-0.84f && posY<2.39f);
 
-		GameObject prueba = Instantiate(go,new Vector2(posX,posY),Quaternion.identity) as GameObject;
+		Instantiate(go,new Vector2(posX,posY),Quaternion.identity);
 
 		yield return new WaitForSeconds(time);
 
