@@ -23,21 +23,21 @@ public class GestorPuntuaciones : MonoBehaviour {
         if (_game.gamestatus == 1 && _game.lastdamagedone >= 1000) {
             _game.lastdamagedone = 0;
             // Range with int arguments excludes the upper bound, so this picks 0 or 1.
-            int ran2 = UnityEngine.Random.Range(0, 2);
-            GameObject prueba;
-            if (ran2 == 0) {
-                prueba = Resources.Load("Prefabs/great") as GameObject;
+            int ran = UnityEngine.Random.Range(0, 2);
+            GameObject prefab;
+            if (ran == 0) {
+                prefab = Resources.Load("Prefabs/great") as GameObject;
             }
             else {
-                prueba = Resources.Load("Prefabs/lovely") as GameObject;
+                prefab = Resources.Load("Prefabs/lovely") as GameObject;
             }
 
             if (_game.ActualPlayer == 1) {
-                star = Instantiate(prueba, new Vector2(GameObject.Find("Conejo").transform.position.x, 0.5f), Quaternion.identity);
+                star = Instantiate(prefab, new Vector2(GameObject.Find("Conejo").transform.position.x, 0.5f), Quaternion.identity);
             }
             else {
 
-                star = Instantiate(prueba, new Vector2(GameObject.Find("Oso").transform.position.x, 0.5f), Quaternion.identity);
+                star = Instantiate(prefab, new Vector2(GameObject.Find("Oso").transform.position.x, 0.5f), Quaternion.identity);
             }
         }
 

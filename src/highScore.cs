@@ -21,10 +21,10 @@ public class highScore : MonoBehaviour {
 	/// Spawns a praise prefab at a random spot every 0.35 seconds for as long as the object exists.
 	/// </summary>
 	IEnumerator lanzarEstrellas(){
-		int ran2 = Random.Range (0, 2);
+		int ran = Random.Range (0, 2);
 		GameObject go;
 
-		if (ran2 == 0) {
+		if (ran == 0) {
 			go = estrella;
 		} else {
 			go = Lovely;
