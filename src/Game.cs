@@ -359,10 +359,10 @@ public class Game : MonoBehaviour {
                 GameObject.Find("Oso").GetComponent<OsoAnimation>().setStatus(3);
                 conejo.GetComponent<ConejoAnimation>().setStatus(0);
                 //Salpicadura
-                GameObject salpicaIzq = Instantiate(salpica, new Vector2(2.78f,-0.34f+(-0.03f)), Quaternion.identity); 
-                GameObject salpicaDer = Instantiate(salpica, new Vector2(2.78f,-0.34f+(-0.03f)), Quaternion.Euler(0,180,0)); 
+                Instantiate(salpica, new Vector2(2.78f,-0.34f+(-0.03f)), Quaternion.identity); 
+                Instantiate(salpica, new Vector2(2.78f,-0.34f+(-0.03f)), Quaternion.Euler(0,180,0)); 
 				//Sangre
-                GameObject mancha = Instantiate(sangre, new Vector2(-5.52f,0.77f), Quaternion.identity); 
+                Instantiate(sangre, new Vector2(-5.52f,0.77f), Quaternion.identity); 
 
             break;
 
@@ -370,10 +370,10 @@ public class Game : MonoBehaviour {
                 GameObject.Find("Conejo").GetComponent<ConejoAnimation>().setStatus(3);
                 oso.GetComponent<OsoAnimation>().setStatus(0);
                 //Salpicadura
-                salpicaIzq = Instantiate(salpica, new Vector2(-3.01f,-0.34f+(-0.03f)), Quaternion.identity);
-				salpicaDer = Instantiate(salpica, new Vector2(-3.01f,-0.34f+(-0.03f)), Quaternion.Euler(0,180,0));                 
+                Instantiate(salpica, new Vector2(-3.01f,-0.34f+(-0.03f)), Quaternion.identity);
+				Instantiate(salpica, new Vector2(-3.01f,-0.34f+(-0.03f)), Quaternion.Euler(0,180,0));                 
 				//Sangre
-				mancha = Instantiate(sangre, new Vector2(-5.52f,0.77f), Quaternion.identity);
+				Instantiate(sangre, new Vector2(-5.52f,0.77f), Quaternion.identity);
                 break;
         }
 
