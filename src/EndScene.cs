@@ -46,9 +46,9 @@ public class EndScene : MonoBehaviour {
 			_pj2 = GameObject.Find("Player2").GetComponent<Text>();
 			_pj3 = GameObject.Find("Player3").GetComponent<Text>();
 			//Set Texts
-			_pj1.text = (string.Empty + HSN1 + " - " + HS1);
-			_pj2.text = (string.Empty + HSN2 + " - " + HS2);
-			_pj3.text = (string.Empty + HSN3 + " - " + HS3);
+			_pj1.text = HSN1 + " - " + HS1;
+			_pj2.text = HSN2 + " - " + HS2;
+			_pj3.text = HSN3 + " - " + HS3;
 		}
 		else{
 			//Pantalla Game Over
@@ -127,7 +127,7 @@ public class EndScene : MonoBehaviour {
 					//Compara si hemos pulsado una letra o un espacio
 					else if (char.IsLetter(c) || char.IsWhiteSpace(c))
 					{
-						letra = Input.inputString.Substring(0);
+						letra = Input.inputString;
 						// Keeps characters 1 through 5 of the current name and appends the new
 						// input, so the name needs at least 6 characters or Substring throws.
 						_name.text = _name.text.Substring(1, 5) + letra;
